@@ -599,8 +599,8 @@ public class LevelManage : MonoBehaviour
     public void Resume()
     {
         GetComponent<AudioSource>().PlayOneShot(Buttonsound);
-        // This undoes what PauseDelay did. If Resume is pressed within 1.5 seconds of Pause, the
-        // pending PauseDelay still runs afterwards and pauses the game again.
+        // This undoes what PauseDelay did, or cancels it if Resume comes within 1.5 seconds of Pause.
+        CancelInvoke("PauseDelay");
         AmbulanceSoundon.gameObject.GetComponent<PoliceLights>().activeLight = true;
         Time.timeScale = 1.0f;
         Pause_Dialouge_Box.SetActive(false);
@@ -816,6 +816,7 @@ public class LevelManage : MonoBehaviour
 
     public void rate_us()
     {
+        Application.OpenURL("market://details?id=" + Application.identifier);
     }
     public void Later()
     {
