@@ -130,35 +130,32 @@ public class GameplayTests
         Assert.True(Gameplay.levelManage.CompleteCutScene_On_Off[next - 1].activeSelf);
     }
 
-    [Fact]
-    public void Completing_level_5_asks_for_a_rating_first()
+    [Theory]
+    [InlineData(5, true)]
+    [InlineData(2, false)]
+    public void Completing_a_level_unlocks_the_next_and_stops_time(int level, bool rateUs)
     {
-        LevelManage lm = Play(5);
+        LevelManage lm = Play(level);
         Gameplay.Command("onComplete");
-        Assert.Equal(6, PlayerPrefs.GetInt("UnlockLevels"));
-        Assert.True(lm.Rate_us_Dialouge.activeSelf);
-        Assert.False(lm.LevelCompleteDialouge.activeSelf);
-        Gameplay.Command("wait 2");
-        Assert.Equal(0, Time.timeScale);
-
-        Gameplay.Command("rate_us");
-        Assert.Contains("opens market://details?id=" + Application.identifier, log.ToString());
-        Gameplay.Command("Later");
-        Assert.False(lm.Rate_us_Dialouge.activeSelf);
-        Assert.True(lm.LevelCompleteDialouge.activeSelf);
-        Assert.Equal(1, Time.timeScale);
+        Assert.Equal(level + 1, PlayerPrefs.GetInt("UnlockLevels"));
+        Assert.Equal(rateUs, lm.Rate_us_Dialouge.activeSelf);
+        Assert.Equal(!rateUs, lm.LevelCompleteDialouge.activeSelf);
         Gameplay.Command("wait 2");
         Assert.Equal(0, Time.timeScale);
     }
 
     [Fact]
-    public void Completing_another_level_shows_the_complete_dialogue()
+    public void Rate_us_opens_the_store_page_and_Later_goes_on_to_the_complete_dialogue()
     {
-        LevelManage lm = Play(2);
+        LevelManage lm = Play(5);
         Gameplay.Command("onComplete");
-        Assert.Equal(3, PlayerPrefs.GetInt("UnlockLevels"));
-        Assert.True(lm.LevelCompleteDialouge.activeSelf);
+        Gameplay.Command("rate_us");
+        Assert.Contains("opens market://details?id=" + Application.identifier, log.ToString());
+
+        Gameplay.Command("Later");
         Assert.False(lm.Rate_us_Dialouge.activeSelf);
+        Assert.True(lm.LevelCompleteDialouge.activeSelf);
+        Assert.Equal(1, Time.timeScale);
         Gameplay.Command("wait 2");
         Assert.Equal(0, Time.timeScale);
     }
