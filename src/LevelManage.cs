@@ -643,8 +643,9 @@ public class LevelManage : MonoBehaviour
 
     public void onComplete()
     {
-        // This unlocks the level after the one just played. Completing level 10 stores 11.
-        PlayerPrefs.SetInt("UnlockLevels", uservalue + 1);
+        // This unlocks the level after the one just played, and keeps any later level already
+        // unlocked. Completing level 10 stores 11.
+        PlayerPrefs.SetInt("UnlockLevels", Mathf.Max(PlayerPrefs.GetInt("UnlockLevels"), uservalue + 1));
         // Only level 5 shows the rating prompt first. Later then opens the normal completion
         // dialogue.
         if (uservalue == 5)

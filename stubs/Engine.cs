@@ -28,6 +28,11 @@ namespace UnityEngine
         public float x, y, z, w;
     }
 
+    public static class Mathf
+    {
+        public static int Max(int a, int b) => a > b ? a : b;
+    }
+
     public static class Time
     {
         public static float timeScale = 1;

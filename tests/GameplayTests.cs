@@ -131,13 +131,15 @@ public class GameplayTests
     }
 
     [Theory]
-    [InlineData(5, true)]
-    [InlineData(2, false)]
-    public void Completing_a_level_unlocks_the_next_and_stops_time(int level, bool rateUs)
+    [InlineData(5, 0, 6, true)]
+    [InlineData(2, 0, 3, false)]
+    [InlineData(2, 8, 8, false)]
+    public void Completing_a_level_unlocks_the_next_and_stops_time(int level, int unlocked, int unlocks, bool rateUs)
     {
+        PlayerPrefs.SetInt("UnlockLevels", unlocked);
         LevelManage lm = Play(level);
         Gameplay.Command("onComplete");
-        Assert.Equal(level + 1, PlayerPrefs.GetInt("UnlockLevels"));
+        Assert.Equal(unlocks, PlayerPrefs.GetInt("UnlockLevels"));
         Assert.Equal(rateUs, lm.Rate_us_Dialouge.activeSelf);
         Assert.Equal(!rateUs, lm.LevelCompleteDialouge.activeSelf);
         Gameplay.Command("wait 2");
