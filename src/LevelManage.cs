@@ -120,8 +120,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一辆红色的汽车被一辆轿车撞了，去拯救人民吧。").ToString();
-        message2Text.text = ("一辆红色的汽车被一辆轿车撞了，去拯救人民吧。").ToString();
+        messageText.text = "一辆红色的汽车被一辆轿车撞了，去拯救人民吧。";
+        message2Text.text = "一辆红色的汽车被一辆轿车撞了，去拯救人民吧。";
         Ambulance.transform.position = Level_Start_Point[0].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[0].transform.rotation;
         // This reassigns the RCC camera target after the ambulance has been moved, so the camera
@@ -153,8 +153,8 @@ public class LevelManage : MonoBehaviour
         L2_cutscene_Cam.SetActive(false);
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
-        messageText.text = ("一辆红色轿车在第五大道被翻车。据报道，有人受伤。").ToString();
-        message2Text.text = ("一辆红色轿车在第五大道被翻车。据报道，有人受伤。").ToString();
+        messageText.text = "一辆红色轿车在第五大道被翻车。据报道，有人受伤。";
+        message2Text.text = "一辆红色轿车在第五大道被翻车。据报道，有人受伤。";
         Ambulance.transform.position = Level_Start_Point[1].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[1].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -191,8 +191,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一辆警车被树撞了。去救那个警察。").ToString();
-        message2Text.text = ("一辆警车被树撞了。去救那个警察。").ToString();
+        messageText.text = "一辆警车被树撞了。去救那个警察。";
+        message2Text.text = "一辆警车被树撞了。去救那个警察。";
         Ambulance.transform.position = Level_Start_Point[2].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[2].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -222,8 +222,8 @@ public class LevelManage : MonoBehaviour
         Rcccam.SetActive(true);
         Canvas.SetActive(true);
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一辆黄色出租车在市中心被一辆轿车撞了。据报道，有人受伤。").ToString();
-        message2Text.text = ("一辆黄色出租车在市中心被一辆轿车撞了。据报道，有人受伤。").ToString();
+        messageText.text = "一辆黄色出租车在市中心被一辆轿车撞了。据报道，有人受伤。";
+        message2Text.text = "一辆黄色出租车在市中心被一辆轿车撞了。据报道，有人受伤。";
         Ambulance.transform.position = Level_Start_Point[3].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[3].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -248,8 +248,8 @@ public class LevelManage : MonoBehaviour
         Canvas.SetActive(true);
        
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("客车在公路外翻转。去救那个乘客吧。").ToString();
-        message2Text.text = ("客车在公路外翻转。去救那个乘客吧。").ToString();
+        messageText.text = "客车在公路外翻转。去救那个乘客吧。";
+        message2Text.text = "客车在公路外翻转。去救那个乘客吧。";
         Ambulance.transform.position = Level_Start_Point[4].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[4].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -281,8 +281,8 @@ public class LevelManage : MonoBehaviour
         Canvas.SetActive(true);
        
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("多辆汽车在越野时翻车。去拯救众民吧。").ToString();
-        message2Text.text = ("多辆汽车在越野时翻车。去拯救众民吧。").ToString();
+        messageText.text = "多辆汽车在越野时翻车。去拯救众民吧。";
+        message2Text.text = "多辆汽车在越野时翻车。去拯救众民吧。";
         Steacher.SetActive(true);
         Ambulance.transform.position = Level_Start_Point[5].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[5].transform.rotation;
@@ -336,8 +336,8 @@ public class LevelManage : MonoBehaviour
         Canvas.SetActive(true);
        
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一架飞机在山顶坠毁。去救乘客吧。").ToString();
-        message2Text.text = ("一架飞机在山顶坠毁。去救乘客吧。").ToString();
+        messageText.text = "一架飞机在山顶坠毁。去救乘客吧。";
+        message2Text.text = "一架飞机在山顶坠毁。去救乘客吧。";
         Ambulance.transform.position = Level_Start_Point[6].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[6].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -363,8 +363,8 @@ public class LevelManage : MonoBehaviour
         Canvas.SetActive(true);
        
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一辆警车在山上失控了。去救军官们。").ToString();
-        message2Text.text = ("一辆警车在山上失控了。去救军官们。").ToString();
+        messageText.text = "一辆警车在山上失控了。去救军官们。";
+        message2Text.text = "一辆警车在山上失控了。去救军官们。";
         Steacher.SetActive(true);
         Ambulance.transform.position = Level_Start_Point[7].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[7].transform.rotation;
@@ -385,8 +385,8 @@ public class LevelManage : MonoBehaviour
         Canvas.SetActive(true);
        
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("两辆车在山顶的地下通道相撞。去拯救众民吧。").ToString();
-        message2Text.text = ("两辆车在山顶的地下通道相撞。去拯救众民吧。").ToString();
+        messageText.text = "两辆车在山顶的地下通道相撞。去拯救众民吧。";
+        message2Text.text = "两辆车在山顶的地下通道相撞。去拯救众民吧。";
         Ambulance.transform.position = Level_Start_Point[8].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[8].transform.rotation;
         Rcccam.GetComponent<RCC_Camera>().playerCar = Ambulance.transform;
@@ -413,8 +413,8 @@ public class LevelManage : MonoBehaviour
         Canvas.SetActive(true);
         
         ObjectiveHide_Btn.SetActive(true);
-        messageText.text = ("一辆车在高速公路上撞了。据报道有多人受伤。").ToString();
-        message2Text.text = ("一辆车在高速公路上撞了。据报道有多人受伤。").ToString();
+        messageText.text = "一辆车在高速公路上撞了。据报道有多人受伤。";
+        message2Text.text = "一辆车在高速公路上撞了。据报道有多人受伤。";
         Steacher.SetActive(true);
         Ambulance.transform.position = Level_Start_Point[9].transform.position;
         Ambulance.transform.rotation = Level_Start_Point[9].transform.rotation;
