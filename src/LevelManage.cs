@@ -85,10 +85,10 @@ public class LevelManage : MonoBehaviour
     public Texture[] textures;
 
     #region InapAdsScripts
-    private int value;
+    private int lightsOff;
 
     GameObject Car;
-    GameObject Levelss;
+    GameObject CurrentLevel;
     #endregion
 
     void L1_Cut_scene_crashSound()
@@ -670,10 +670,10 @@ public class LevelManage : MonoBehaviour
 
     public void RewardedVideoDialogueShow(string check)
     {
-        // Each lookup returns one active object with the tag, or null. A null Levelss makes the
-        // Timer access below throw.
+        // Each lookup returns one active object with the tag, or null. A null CurrentLevel makes
+        // the Timer access below throw.
         Car = GameObject.FindGameObjectWithTag("traffic");
-        Levelss = GameObject.FindGameObjectWithTag("LevelL");
+        CurrentLevel = GameObject.FindGameObjectWithTag("LevelL");
         if(check== "Health")
         {
             RewardedHealthVideoDialogue.SetActive(true);
@@ -683,7 +683,7 @@ public class LevelManage : MonoBehaviour
             RewardedTimerVideoDialogue.SetActive(true);
         }
         // This stops the timer and freezes time while the reward offer is on screen.
-        Levelss.gameObject.GetComponent<Timer>().enabled = false;
+        CurrentLevel.gameObject.GetComponent<Timer>().enabled = false;
         Time.timeScale = 0;
     }
 
@@ -693,12 +693,12 @@ public class LevelManage : MonoBehaviour
         tc = FindObjectOfType<Timer>();
         Time.timeScale = 1;
         Car = GameObject.FindGameObjectWithTag("traffic");
-        Levelss = GameObject.FindGameObjectWithTag("LevelL");
+        CurrentLevel = GameObject.FindGameObjectWithTag("LevelL");
 
        
         TimerReviveHealthBar.fillAmount = 1;
         RewardedTimerVideoDialogue.SetActive(false);
-        Levelss.gameObject.GetComponent<Timer>().enabled = true;
+        CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         // After revive, the remaining time is reset by level. For example, level 1 gets 1:30 and
         // level 10 gets 5:00, so each level gains 30 seconds over the one before, except level 4,
         // which repeats level 3's 2:00.
@@ -709,70 +709,70 @@ public class LevelManage : MonoBehaviour
             Time.timeScale = 1;
             tc.Minutes = 1;
             tc.Seconds = 30;
-            Levelss.gameObject.GetComponent<Timer>().enabled = true;
+            CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         }
         if (uservalue == 2)
         {
             tc.Minutes = 1;
             tc.Seconds = 30;
             Time.timeScale = 1;
-            Levelss.gameObject.GetComponent<Timer>().enabled = true;
+            CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         }
         if (uservalue == 3)
         {
             tc.Minutes = 2;
             tc.Seconds =0;
             Time.timeScale = 1;
-            Levelss.gameObject.GetComponent<Timer>().enabled = true;
+            CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         }
         if (uservalue == 4)
         {
             tc.Minutes = 2;
             tc.Seconds = 0;
             Time.timeScale = 1;
-            Levelss.gameObject.GetComponent<Timer>().enabled = true;
+            CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         }
         if (uservalue == 5)
         {
             tc.Minutes = 2;
             tc.Seconds = 30;
             Time.timeScale = 1;
-            Levelss.gameObject.GetComponent<Timer>().enabled = true;
+            CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         }
         if (uservalue == 6)
         {
             tc.Minutes = 3;
             tc.Seconds = 0;
             Time.timeScale = 1;
-            Levelss.gameObject.GetComponent<Timer>().enabled = true;
+            CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         }
         if (uservalue == 7)
         {
             tc.Minutes = 3;
             tc.Seconds = 30;
             Time.timeScale = 1;
-            Levelss.gameObject.GetComponent<Timer>().enabled = true;
+            CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         }
         if (uservalue == 8)
         {
             tc.Minutes = 4;
             tc.Seconds = 0;
             Time.timeScale = 1;
-            Levelss.gameObject.GetComponent<Timer>().enabled = true;
+            CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         }
         if (uservalue == 9)
         {
             tc.Minutes = 4;
             tc.Seconds = 30;
             Time.timeScale = 1;
-            Levelss.gameObject.GetComponent<Timer>().enabled = true;
+            CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         }
         if (uservalue == 10)
         {
             tc.Minutes = 5;
             tc.Seconds = 0;
             Time.timeScale = 1;
-            Levelss.gameObject.GetComponent<Timer>().enabled = true;
+            CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         }
     }
     public void AfterHealthWatchVideo()
@@ -780,10 +780,10 @@ public class LevelManage : MonoBehaviour
         Time.timeScale = 1;
         HealthReviveBar.fillAmount = 1;
         Car = GameObject.FindGameObjectWithTag("traffic");
-        Levelss = GameObject.FindGameObjectWithTag("LevelL");
+        CurrentLevel = GameObject.FindGameObjectWithTag("LevelL");
 
         RewardedHealthVideoDialogue.SetActive(false);
-        Levelss.gameObject.GetComponent<Timer>().enabled = true;
+        CurrentLevel.gameObject.GetComponent<Timer>().enabled = true;
         // vc comes from Start. If no Ambulance existed at that point, this line throws.
         vc.HealthBar.fillAmount = 1;
         Time.timeScale = 1;
@@ -829,19 +829,19 @@ public class LevelManage : MonoBehaviour
     }
 
     /// <summary>
-    /// The value field flips between 0 and 1 on each call. The first call turns the lights off.
+    /// The lightsOff field flips between 0 and 1 on each call. The first call turns the lights off.
     /// </summary>
     public void AmbSoundOn()
     {
-        if (value == 0)
+        if (lightsOff == 0)
         {
             AmbulanceSoundon.gameObject.GetComponent<PoliceLights>().activeLight = false;
-            value = 1;
+            lightsOff = 1;
         }
         else
         {
             AmbulanceSoundon.gameObject.GetComponent<PoliceLights>().activeLight = true;
-            value = 0;
+            lightsOff = 0;
         }
     }
 }
